@@ -25,8 +25,7 @@ namespace Garnelia.Common
             string kolomID2,
             Int64 nilaiID2)
         {
-            // This overload always returns null whatever the arguments.
-            return null;
+            return SelectToleranSourceRowEmpty(datatableSource, kolomID + "=" + nilaiID + " " + joinOpr + " " + kolomID2 + "=" + nilaiID2);
         }
 
         public static DataTable SelectToleranSourceRowEmpty(
@@ -321,7 +320,7 @@ namespace Garnelia.Common
                                                 |System.Reflection.BindingFlags.Public
                                                 |System.Reflection.BindingFlags.NonPublic))
                         {
-                            if (datatableCopy.Columns[i].ColumnName == item.Name)
+                            if (string.Equals(datatableCopy.Columns[i].ColumnName, item.Name, StringComparison.OrdinalIgnoreCase))
                             {
                                 isMatch = true;
                                 break;
@@ -442,7 +441,7 @@ namespace Garnelia.Common
                                                 |System.Reflection.BindingFlags.Public
                                                 |System.Reflection.BindingFlags.NonPublic))
                         {
-                            if (datatableCopy.Columns[i].ColumnName == item.Name)
+                            if (string.Equals(datatableCopy.Columns[i].ColumnName, item.Name, StringComparison.OrdinalIgnoreCase))
                             {
                                 isMatch = true;
                                 jmlMatch++;

@@ -158,8 +158,8 @@ namespace Garnelia.Common {
         /// Code berikut di-adaptasi dari  http://stackoverflow.com/questions/13846968/regex-for-any-year
         /// ===
         public static bool IsValidYear4Digit(string tahun) {
-            // Accepts any string that begins with a year from 1900 to 2099.
-            if (System.Text.RegularExpressions.Regex.IsMatch(tahun, @"^(19|20)[0-9][0-9]")) {
+            // Accepts only a four-digit year from 1900 to 2099.
+            if (System.Text.RegularExpressions.Regex.IsMatch(tahun, @"^(19|20)[0-9][0-9]$")) {
                     return true;
             } 
             else return false;

@@ -82,6 +82,9 @@ namespace Garnelia.Common
                     case "System.String":
                     case "System.Nullable`1[System.Int32]":
                     case "System.Nullable`1[System.Int64]":
+                    case "System.Nullable`1[System.Decimal]":
+                    case "System.Nullable`1[System.DateTime]":
+                    case "System.Drawing.Bitmap":
                         objectReturn = fieldInfo.GetValue(parentField);
                         break;
                     
@@ -131,10 +134,16 @@ namespace Garnelia.Common
                         getValue = ((Control)parentField).Controls.Find(fieldInfo.Name, true).Single().RefleksiPropertyGetValue("Image");
                         objectReturn = getValue;
                         break;
+                    case "DevExpress.XtraEditors.CheckEdit":
+                        getValue = ((Control)parentField).Controls.Find(fieldInfo.Name, true).Single().RefleksiPropertyGetValue("Checked");
+                        objectReturn = getValue;
+                        break;
+                    // A button holds no value, as the write side sets nothing on it.
+                    case "DevExpress.XtraEditors.SimpleButton":
+                        objectReturn = null;
+                        break;
                     #endregion
 
-                    // Reading has fewer cases than writing. Decimal, DateTime, Bitmap, CheckEdit
-                    // and SimpleButton fields all land here and throw.
                     default:
                         throw new ApplicationException("LOGIC ERROR: Type not found! All type has to be found.");
                 }

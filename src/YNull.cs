@@ -34,8 +34,9 @@ namespace Garnelia.Common
                         _propertyInfoChecked.SetValue(_checkEditDependent, false, null);
                         break;
                     default:
-                        // Any value other than "Y" or null throws. Note that the flag stays true
-                        // after the throw, so later user clicks would be ignored.
+                        // Any value other than "Y" or null throws. The flag is cleared first, so
+                        // later user clicks still reach _nilai.
+                        _suspendCheckedChangedEvent = false;
                         throw new ApplicationException("LOGIC ERROR: YNull only has values of 'Y' and null only!");
                 }
                 _suspendCheckedChangedEvent = false;
