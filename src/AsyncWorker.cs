@@ -50,12 +50,14 @@ namespace Garnelia.Common {
         private void backgroundWorkerRunVoid_DoWork_Event(object sender, DoWorkEventArgs e) {
 
             // This runs on a thread-pool thread, so the action must not touch controls. An
-            // exception ends up in e.Error and is not rethrown, and the completion event is still
-            // raised.
+            // exception ends up in e.Error and is thrown again when the run completes.
             _methodTanpaUICodeToBeRun.Invoke();
         }
 
         private void backgroundWorkerRunVoid_RunWorkerCompleted_Event(object sender, RunWorkerCompletedEventArgs e) {
+            // A failed run is neither reported as complete nor repeated; its error is thrown on
+            // the thread that started the worker.
+            if(e.Error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.Error).Throw();
             /// cara raise event : http://msdn.microsoft.com/en-us/library/w369ty8x.aspx
             if(AsyncWorkerComplete != null) AsyncWorkerComplete(this);
 

@@ -350,7 +350,7 @@ namespace Garnelia.Common
                     }
                     catch
                     {
-                        return typedGeneric;
+                        throw;
                     }
                 }
 
@@ -395,7 +395,7 @@ namespace Garnelia.Common
                     }
                     catch
                     {
-                        return obj;
+                        throw;
                     }
                 }
 
@@ -478,7 +478,7 @@ namespace Garnelia.Common
                     }
                     catch
                     {
-                        return result;
+                        throw;
                     }
                 }
                 private static T GetObject<T>(DataRow row, List<string> columnsName) where T : new()
@@ -515,7 +515,7 @@ namespace Garnelia.Common
                     }
                     catch
                     {
-                        return obj;
+                        throw;
                     }
                 }
             }

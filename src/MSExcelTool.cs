@@ -38,10 +38,11 @@ namespace Garnelia.Common
 
         public static void ExportKeTabDelimitedTXT(this DataTable dt, string strFilePath)
         {
+            StreamWriter sw = null;
             try
             {
                 // Overwrites any existing file at the path.
-                StreamWriter sw = new StreamWriter(strFilePath, false);
+                sw = new StreamWriter(strFilePath, false);
 
                 // First we will write the headers.
                 int iColCount = dt.Columns.Count;
@@ -79,6 +80,7 @@ namespace Garnelia.Common
             }
             catch (Exception)
             {
+                if (sw != null) sw.Close();
                 throw;
             }
         }

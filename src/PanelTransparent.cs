@@ -74,7 +74,6 @@ namespace Garnelia.Common {
                 g.FillRectangle(brush, Rec);
             }
             brush.Dispose();
-            g.Dispose();
 
             base.OnPaint(e);
         }

@@ -63,9 +63,12 @@ namespace Garnelia.Common
             process.StandardInput.Close();
 
             //String = "" > kalau tidak ada pesan outputnya
+            // Stderr is read alongside stdout, so a full stderr pipe cannot stall the commands.
+            var stdErrTask = process.StandardError.ReadToEndAsync();
             string stdoutx = process.StandardOutput.ReadToEnd();
-            // Stderr is read only after stdout has reached its end.
-            string stdErrx = process.StandardError.ReadToEnd();
+            string stdErrx = stdErrTask.Result;
+            process.WaitForExit();
+            process.Dispose();
 
             //Kalau true tidak ada error
             var k = new Kembali();

@@ -28,7 +28,7 @@ namespace Garnelia.Common
         /// </summary>
         public static HashSet<object> GetAllStaticFieldInClass(Type typeofClass)
         {
-            FieldInfo[] fieldInfo = typeofClass.GetFields(BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            FieldInfo[] fieldInfo = typeofClass.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
             HashSet<object> returnObject = new HashSet<object>();
             foreach (FieldInfo field in fieldInfo)
             {

@@ -21,11 +21,10 @@ namespace Garnelia.Common
             get { return _nilai; }
             set
             {
-                _nilai = value;
                 // The suppress flag stops this programmatic Checked change from writing back into
                 // _nilai through the event handler.
                 _suspendCheckedChangedEvent = true;
-                switch (_nilai)
+                switch (value)
                 {
                     case "Y":
                         _propertyInfoChecked.SetValue(_checkEditDependent, true, null);
@@ -34,11 +33,12 @@ namespace Garnelia.Common
                         _propertyInfoChecked.SetValue(_checkEditDependent, false, null);
                         break;
                     default:
-                        // Any value other than "Y" or null throws. The flag is cleared first, so
-                        // later user clicks still reach _nilai.
+                        // Any value other than "Y" or null throws and is not stored. The flag is
+                        // cleared first, so later user clicks still reach _nilai.
                         _suspendCheckedChangedEvent = false;
                         throw new ApplicationException("LOGIC ERROR: YNull only has values of 'Y' and null only!");
                 }
+                _nilai = value;
                 _suspendCheckedChangedEvent = false;
             }
         }

@@ -141,6 +141,11 @@ namespace Garnelia.Common.Tests
             Assert.IsType<System.Collections.Generic.List<Anggota>>(kosong);
             Assert.Empty(kosong);
             Assert.Null(DataTableTool.DataTableToList.PakaiActivator.ConvertColumn(null, typeof(Anggota)));
+
+            var salah = TabelTeks();
+            salah.Rows[0]["NilaiSimpanan"] = "abc";
+            Assert.Throws<FormatException>(() => DataTableTool.DataTableToList.PakaiActivator.ConvertColumn(salah, typeof(Anggota)));
+            Assert.Throws<FormatException>(() => DataTableTool.DataTableToList.PakaiGeneric.ConvertKolom<Anggota>(salah, new Anggota()));
         }
 
         [Fact]

@@ -75,6 +75,11 @@ namespace Garnelia.Common.Tests
             var peringatan = wrapper.RunWaitExternalExeViaCMD("echo 'WARNING: disk hampir penuh' >&2");
             Assert.True(peringatan.Sukses);
             Assert.Contains("disk hampir penuh", peringatan.PesanError);
+
+            // More stderr than a pipe holds while stdout is still open must not hang the call.
+            var banyak = System.Threading.Tasks.Task.Run(() => wrapper.RunWaitExternalExeViaCMD("echo ok; head -c 200000 /dev/zero | tr '\\0' e >&2"));
+            Assert.True(banyak.Wait(20000));
+            Assert.Equal(200000, banyak.Result.PesanError.Length);
         }
 
         [Fact]

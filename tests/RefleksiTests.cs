@@ -50,6 +50,7 @@ namespace Garnelia.Common.Tests
             var semua = Refleksi.GetAllStaticFieldInClass(typeof(Kolom));
             Assert.Equal(20, semua.Count);
             Assert.Contains("NIK", semua);
+            Assert.Empty(Refleksi.GetAllStaticFieldInClass(typeof(TableUser)));
 
             Assert.Equal(7, Refleksi.CollectAllFieldInfo(new TableUser()).Count);
             Assert.Contains("Foto", Refleksi.CollectAllFieldInfoName(new TableUser()));

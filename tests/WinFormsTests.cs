@@ -56,6 +56,25 @@ namespace Garnelia.Common.Tests
             int setelahBerhenti = jalan;
             Pompa(() => false, 300);
             Assert.Equal(setelahBerhenti, jalan);
+
+            // A failing action is neither reported as complete nor run again. Its error is thrown
+            // on the UI thread, where Mono's message loop drops it.
+            int gagal = 0, gagalSelesai = 0;
+            var gagalWorker = new AsyncWorker(() => { Interlocked.Increment(ref gagal); throw new InvalidOperationException("rusak"); });
+            gagalWorker.AsyncWorkerComplete += pengirim => Interlocked.Increment(ref gagalSelesai);
+            var konteks = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try
+            {
+                gagalWorker.RunAsync(true, 10);
+                Pompa(() => false, 500);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(konteks);
+            }
+            Assert.Equal(0, gagalSelesai);
+            Assert.Equal(1, gagal);
         }
 
         [Fact]
@@ -115,6 +134,15 @@ namespace Garnelia.Common.Tests
                 Assert.Equal(0, form.Controls.GetChildIndex(panel));
                 Pompa(() => false, 200);
                 Assert.Contains(panel, form.Controls.Cast<Control>());
+
+                // Paint subscribers draw on the same Graphics after the panel has painted its tint.
+                Exception galatLukis = null;
+                bool dilukis = false;
+                panel.Paint += (s, e) => { try { e.Graphics.FillRectangle(System.Drawing.Brushes.White, 0, 0, 1, 1); } catch (Exception ex) { galatLukis = ex; } dilukis = true; };
+                panel.Invalidate();
+                Pompa(() => dilukis, 2000);
+                Assert.True(dilukis);
+                Assert.Null(galatLukis);
 
                 kunci.BukaKunci();
                 Assert.Equal(new Control[] { isian }, form.Controls.Cast<Control>());
