@@ -8,9 +8,9 @@ namespace Garnelia.Common {
         {
             // OrderBy is stable, so entries with equal values keep their original enumeration
             // order.
-            IOrderedEnumerable<KeyValuePair<T, int>> listOtEntiiDict = dict.OrderBy(entry => entry.Value);
+            IOrderedEnumerable<KeyValuePair<T, int>> entriDictUrut = dict.OrderBy(entry => entry.Value);
 
-            var hasilUrut =  listOtEntiiDict.ToDictionary(pair => pair.Key, pair => pair.Value);
+            var hasilUrut =  entriDictUrut.ToDictionary(pair => pair.Key, pair => pair.Value);
 
             return hasilUrut;
         }

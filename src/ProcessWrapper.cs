@@ -65,8 +65,8 @@ namespace Garnelia.Common
             //String = "" > kalau tidak ada pesan outputnya
             // Stderr is read alongside stdout, so a full stderr pipe cannot stall the commands.
             var stdErrTask = process.StandardError.ReadToEndAsync();
-            string stdoutx = process.StandardOutput.ReadToEnd();
-            string stdErrx = stdErrTask.Result;
+            string stdOut = process.StandardOutput.ReadToEnd();
+            string stdErr = stdErrTask.Result;
             process.WaitForExit();
             process.Dispose();
 
@@ -79,13 +79,13 @@ namespace Garnelia.Common
             //08:23:41 WARNING(3): RestoreIndexRecords = Access is denied
             //08:23:41 ERROR(3): CreateFileW(path = "...\restore\data\base01.dbt") > Access is denied
             //08:23:41 INFO(2): Reference count file written.
-            if (StringTool.Contains(stdErrx, "Access is denied", StringComparison.OrdinalIgnoreCase))
+            if (StringTool.Contains(stdErr, "Access is denied", StringComparison.OrdinalIgnoreCase))
             {
                 k.Sukses = false;
             }
             // The full stderr text is returned even when Sukses is true. It is an empty string
             // when nothing was written.
-            k.PesanError = stdErrx;
+            k.PesanError = stdErr;
 
             return k;
         }

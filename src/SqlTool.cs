@@ -27,7 +27,7 @@ namespace Garnelia.Common {
             // {0} and {1} get the dates as yyyy-MM-dd, and {2} to {9} get the optional strings. A
             // null fills its slot with an empty string. Literal braces in the query must be
             // written as {{ and }}.
-            string hasilFilterQueryApplyKeyword_diff = String.Format(incompleteQueryDgn2PlaceHolderUntukRangeTanggal,
+            string hasilQuery = String.Format(incompleteQueryDgn2PlaceHolderUntukRangeTanggal,
                 tanggalAwal, 
                 tanggalAkhir,
                 placeholder_3,
@@ -39,7 +39,7 @@ namespace Garnelia.Common {
                 placeholder_9,
                 placeholder_10);
 
-            return hasilFilterQueryApplyKeyword_diff;
+            return hasilQuery;
             
         } /// CreateQueryDengan2RangeTanggal
 

@@ -17,13 +17,13 @@ namespace Garnelia.Common {
             // Filter String
             /// raw code {str.Replace(" ","")} adalah dari http://stackoverflow.com/questions/6219454/efficient-way-to-remove-all-whitespace-from-string
             /// via http://stackoverflow.com/questions/3410810/remove-white-space-from-string
-            string save_1_RegExBlankString = System.Text.RegularExpressions.Regex.Replace(str1, @"\s", string.Empty);   // /// menghapus semua spasi (blank space) dari table String  :~)
-            string save_2_RegExBlankString = System.Text.RegularExpressions.Regex.Replace(str2, @"\s", string.Empty);   // /// menghapus semua spasi (blank space) dari table String  :~)
+            string str1TanpaWhiteSpace = System.Text.RegularExpressions.Regex.Replace(str1, @"\s", string.Empty);   // /// menghapus semua spasi (blank space) dari table String  :~)
+            string str2TanpaWhiteSpace = System.Text.RegularExpressions.Regex.Replace(str2, @"\s", string.Empty);   // /// menghapus semua spasi (blank space) dari table String  :~)
                                                                                                                         // Filter String
 
             /// String case Insensitive
             /// via http://stackoverflow.com/questions/2429816/is-stringequals-method-using-case-sensitive-comparison
-            bool statusBanding = string.Equals(save_1_RegExBlankString, save_2_RegExBlankString, System.StringComparison.OrdinalIgnoreCase);
+            bool statusBanding = string.Equals(str1TanpaWhiteSpace, str2TanpaWhiteSpace, System.StringComparison.OrdinalIgnoreCase);
 
             hasil = statusBanding;
 

@@ -11,7 +11,7 @@ namespace Garnelia.Common {
         ///     Artinya meskipun sbg target diolah ada "1.000.000,25". Ternyata hasil disini sesuai. :~)
         /// Sbg.Ref !!! : ref msdn tentang num format http://msdn.microsoft.com/en-us/library/0c899ak8(VS.80).aspx
         /// </summary>
-        /// <param hasilEkstensi="value"></param>
+        /// <param name="value"></param>
         public static string FormatKe3DigitUangIndoTanpaDecimalPlace(this decimal value) {
             /// ===
             /// Manfaat {= literal string} Bag Strategi Readability

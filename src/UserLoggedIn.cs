@@ -5,15 +5,15 @@ namespace Garnelia.Common
     /// </summary>
     public class UserLoggedIn
     {
-        private static TableUser bl;
+        private static TableUser _user;
 
         /// <summary>
         /// Global reference perlu untuk mengetahui siapa pengguna saat ini. Untuk membuat trail record database.
         /// </summary>
         public static TableUser User
         {
-            get { return bl; }
-            set { bl = value; }
+            get { return _user; }
+            set { _user = value; }
         }
     }
 }
