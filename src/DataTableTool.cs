@@ -460,9 +460,7 @@ namespace Garnelia.Common
                         if (jmlPropertyDiList > jmlMatch) throw new ApplicationException("LOGIC ERROR: jmlPropertyDiList > jmlMatch : ini artinya ada Property kelebihan di List yang tidak terpakai, bisa terjadi unexpected behavior");
 
                     }
-                    List<T> result = new List<T>();
-                    result = Convert<T>(datatableCopy); 
-                    return result;
+                    return Convert<T>(datatableCopy);
                 }
 
                 private static List<T> Convert<T>(DataTable datatable) where T : new()

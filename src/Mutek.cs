@@ -71,11 +71,11 @@ namespace Garnelia.Common
         /// </summary>
         private static bool SudahAdaMutexStringUnikIni (bool affectedAllUserOS, out Mutex createdMutex, string unikStringByUser)
         {
-            bool affectAllUserOS = true; string prefix = string.Empty;
+            string prefix = string.Empty;
             // "Local\\" scopes the name to the current session. "Global\\" makes it visible across
             // all users and sessions on the machine.
             if (affectedAllUserOS == false) { prefix = "Local\\"; }
-            else { if (affectedAllUserOS == affectAllUserOS) { prefix = "Global\\"; } }
+            else { prefix = "Global\\"; }
 
             MutexSecurity mutexSecurity = new MutexSecurity();
             // Everyone gets full control of the mutex. Without this, an instance started by a
