@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System;
 using System.Reflection;
 
-//LOv36.1 NULL MANAGEMENT BLOCK START
 namespace Garnelia.Common
 {
     /// <summary>
@@ -64,4 +63,3 @@ namespace Garnelia.Common
         }
     }
 }
-//LOV36.1 NULL MANAGEMENT BLOCK END
