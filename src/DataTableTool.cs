@@ -337,7 +337,7 @@ namespace Garnelia.Common
 
                 private static object ConvertDatatableToListType(DataTable datatable, Type typeClassReportData)
                 {
-                    object typedGeneric = BuatListBerisiType(typeClassReportData);
+                    object typedGeneric;
                     try
                     {
                         List<String> columnsNames = new List<String>();
@@ -465,7 +465,7 @@ namespace Garnelia.Common
 
                 private static List<T> Convert<T>(DataTable datatable) where T : new()
                 {
-                    List<T> result = new List<T>();
+                    List<T> result;
                     try
                     {
                         List<String> columnsNames = new List<String>();
